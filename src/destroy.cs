@@ -9,12 +9,13 @@ public class destroy : MonoBehaviour
     {
 	}
     /// <summary>
-    /// Reacts only to layer 9; the branch is empty, so contact has no effect.
+    /// Reacts only to layer 9: the bike hitting this object destroys it.
     /// </summary>
     void OnCollisionEnter(Collision coll)
     {
         if (coll.gameObject.layer == 9)
         {
+            Destroy(gameObject);
         }
     }
 }

@@ -21,8 +21,8 @@ public class gameplay : MonoBehaviour
 	/// </summary>
 	private float myTimer = 200f;
     /// <summary>
-    /// Static, so it keeps its value across scene reloads; cameraSwitch clears it three seconds
-    /// after start, and nothing shown sets it back to true.
+    /// Static, so it keeps its value across scene reloads; Start sets it and cameraSwitch clears
+    /// it three seconds after start.
     /// </summary>
     public static bool startingCameraTrig = true;
 	public GameObject rotatecamera,maincamera;
@@ -50,6 +50,7 @@ public class gameplay : MonoBehaviour
 		// The bike is frozen until cameraSwitch releases it, so it cannot move during the opening
 		// camera shot.
 		bike.rigidbody.constraints = RigidbodyConstraints.FreezeAll;
+		startingCameraTrig = true;
         audio = GetComponent<AudioSource>();
         audio.volume = 1f;
         defaultClip = audio.clip;

@@ -195,11 +195,9 @@ public class mainmenu : MonoBehaviour
         shareBtn.enabled = true;
     }
 
-    /// <summary>
-    /// Unlike optTilt and optSteer, this plays no click sound.
-    /// </summary>
     public void optTouch()
     {
+        Play_ButtonClickSound();
         PlayerPrefs.SetString("optSteering", "Touch");
         settingwind.enabled = false;
         playbtn.enabled = true;
