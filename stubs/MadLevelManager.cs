@@ -65,7 +65,8 @@ namespace MadLevelManager
 
 		static MadLevelConfiguration.Level NextInGroup(Type levelType)
 		{
-			return activeConfiguration.levels.Where(l => l.groupId == current.groupId && l.type == levelType && l.order > current.order).OrderBy(l => l.order).FirstOrDefault();
+			MadLevelConfiguration.Level level = current;
+			return activeConfiguration.levels.Where(l => l.groupId == level.groupId && l.type == levelType && l.order > level.order).OrderBy(l => l.order).FirstOrDefault();
 		}
 
 		public static bool HasNextInGroup(Type levelType)

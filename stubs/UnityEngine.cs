@@ -429,9 +429,10 @@ namespace UnityEngine
 		public static GUISkin skin;
 		static readonly Stack<Vector2> groups = new Stack<Vector2>();
 
+		static Vector2 offset => groups.Count > 0 ? groups.Peek() : new Vector2();
+
 		public static void BeginGroup(Rect position)
 		{
-			Vector2 offset = groups.Count > 0 ? groups.Peek() : new Vector2();
 			groups.Push(new Vector2(offset.x + position.x, offset.y + position.y));
 		}
 
@@ -447,7 +448,6 @@ namespace UnityEngine
 
 		public static bool Button(Rect position, string text)
 		{
-			Vector2 offset = groups.Count > 0 ? groups.Peek() : new Vector2();
 			Engine.controls.Add((text, new Rect(offset.x + position.x, offset.y + position.y, position.width, position.height)));
 			return text == Engine.clicked;
 		}
