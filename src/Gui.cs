@@ -23,17 +23,19 @@ public class Gui : MonoBehaviour
 		GUI.skin = this.MenuSkin;
 		if (this.num)
 		{
-			// Game time stays frozen for every frame the menu is drawn.
+			// Game time stays frozen for every frame the menu is drawn, until PLAY or Level Select.
 			Time.timeScale = 0f;
 			// Offsets centre the 300 by 300 box; a 1280 by 720 screen puts it at 490, 210.
 			GUI.BeginGroup(new Rect((float)(Screen.width / 2 - 150), (float)(Screen.height / 2 - 150), 800f, 400f));
 			GUI.Box(new Rect(0f, 0f, 300f, 300f), "City Car Traffic");
 			if (GUI.Button(new Rect(100f, 50f, 100f, 30f), "PLAY"))
 			{
+				Time.timeScale = 1f;
 				Application.LoadLevel("MainLevel");
 			}
 			if (GUI.Button(new Rect(50f, 100f, 200f, 30f), "Level Select"))
 			{
+				Time.timeScale = 1f;
 				Application.LoadLevel("LevelScreen");
 			}
 			if (GUI.Button(new Rect(100f, 150f, 100f, 30f), "QUIT"))

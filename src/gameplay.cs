@@ -148,14 +148,19 @@ public class gameplay : MonoBehaviour
             time = Mathf.FloorToInt(myTimer);
 		    Txttime.text = time.ToString();
 		}
-        // Fails the stage when the timer shows zero, unless the success panel is already up.
-        // Time.timeScale is 0 afterwards, so myTimer stops and the check repeats each frame.
-        if(time == 0 && !success.enabled)
+        // Fails the stage once when the timer shows zero, unless the success panel is already up.
+        // Time.timeScale is 0 afterwards, so myTimer stops.
+        if(time == 0 && !success.enabled && !failed.enabled)
         {
             audio.Stop();
             failed.enabled = true;
             AudioSource.PlayClipAtPoint(failClip,transform.position);
             Time.timeScale = 0;
+        }
+        // Once the bell shows the rotating camera, it orbits the bike a little each frame.
+        if (rotatecamera.activeSelf)
+        {
+            rotatecamera.transform.RotateAround(bike.transform.position, new Vector3(0, 1, 0), Time.deltaTime * 5);
         }
     }
 
@@ -288,8 +293,7 @@ public class gameplay : MonoBehaviour
 		maincamera.SetActive(false);
 		rotatecamera.SetActive (true);
 		rotatecamera.transform.LookAt(bike.transform.position);
-		// Runs once per press with Time.deltaTime, so the camera turns only a fraction of a degree
-		// rather than orbiting.
+		// Update goes on turning it each frame, so the camera orbits the bike.
 		rotatecamera.transform.RotateAround(bike.transform.position, new Vector3(0, 1, 0), Time.deltaTime * 5);
         StartCoroutine("dollerparticle"); 
     }

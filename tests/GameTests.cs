@@ -234,8 +234,10 @@ public class GameTests
 		Assert.Contains(("City Car Traffic", new Rect(490f, 210f, 300f, 300f)), Engine.controls);
 		Run("gui Level Select", "wait 0.02");
 		Assert.Equal("LevelScreen", Scene);
+		Assert.Equal(1f, Time.timeScale);
 		Run("level Parking 1", "wait 0.02", "set Gui.num true", "gui PLAY", "wait 0.02");
 		Assert.Equal("MainLevel", Scene);
+		Assert.Equal(1f, Time.timeScale);
 		Run("set Gui.num true", "gui QUIT");
 		Assert.True(Engine.quit);
 	}
@@ -283,6 +285,9 @@ public class GameTests
 		Assert.Equal("0", Text("Txttime"));
 		Assert.Equal("fail", Engine.lastClip.name);
 		Assert.Equal(0f, Time.timeScale);
+		Engine.lastClip = null;
+		Run("wait 0.02");
+		Assert.Null(Engine.lastClip);
 	}
 
 	[Fact]
