@@ -26,7 +26,7 @@ public class Gui : MonoBehaviour
 			// Game time stays frozen for every frame the menu is drawn, until PLAY or Level Select.
 			Time.timeScale = 0f;
 			// Offsets centre the 300 by 300 box; a 1280 by 720 screen puts it at 490, 210.
-			GUI.BeginGroup(new Rect((float)(Screen.width / 2 - 150), (float)(Screen.height / 2 - 150), 800f, 400f));
+			GUI.BeginGroup(new Rect(Screen.width / 2 - 150, Screen.height / 2 - 150, 800f, 400f));
 			GUI.Box(new Rect(0f, 0f, 300f, 300f), "City Car Traffic");
 			if (GUI.Button(new Rect(100f, 50f, 100f, 30f), "PLAY"))
 			{

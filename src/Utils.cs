@@ -5,15 +5,13 @@ public class Utils
 	public static float getX(float valX)
 	{
 		// Maps an 800-wide layout to the screen: 400 becomes 640 at 1280 wide.
-		float num = valX / 800f * 100f;
-		return num / 100f * (float)Screen.width;
+		return valX / 800f * 100f / 100f * Screen.width;
 	}
 
 	public static float getY(float valY)
 	{
 		// Maps a 480-high layout: 240 becomes 360 at 720 high.
-		float num = valY / 480f * 100f;
-		return num / 100f * (float)Screen.height;
+		return valY / 480f * 100f / 100f * Screen.height;
 	}
 
 	public bool isBackKeyPressed()
@@ -23,13 +21,11 @@ public class Utils
 
 	public static float percX(float valX)
 	{
-		float num = valX / 800f * 100f;
-		return num / 100f * (float)Screen.width;
+		return valX / 800f * 100f / 100f * Screen.width;
 	}
 
 	public static float percY(float valY)
 	{
-		float num = valY / 480f * 100f;
-		return num / 100f * (float)Screen.height;
+		return valY / 480f * 100f / 100f * Screen.height;
 	}
 }
